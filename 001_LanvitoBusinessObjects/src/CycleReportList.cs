@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Lanvito.BusinessObjects
+{
+    public class CycleReportList : List<IBusinessObject>
+    {
+
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Data.OleDb;
+
+
+namespace Lanvito.BusinessObjects
+{
+    public interface IDataMapper: IDisposable
+    {
+        object Data { get; }
+        /// <summary>
+        /// Set-only; the mapper reads rows from the reader it is given.
+        /// </summary>
+        OleDbDataReader Reader { set; }
+    }
+}

@@ -1,0 +1,40 @@
+using System.Data;
+using System.Data.OleDb;
+using Lanvito.Common;
+using System.Data.AccessClient;
+
+namespace Lanvito.Data
+{
+	public class Connection : AccessConnection
+	{
+		private static Connection _instance = null;
+
+		private Connection()
+		{
+			base.ConnectionString = TextSettings.GetInstance()[Enums.SettingTypes.Database, "DataSource"];
+			base.Open();
+		}
+
+		/// <summary>
+		/// One shared connection; the constructor opens it with the DataSource setting, so the
+		/// first call fails if that source cannot be opened.
+		/// </summary>
+		public static Connection GetInstance()
+		{
+			if(_instance == null)
+				_instance = new Connection();
+			
+			return _instance;
+		}
+
+		// Override Microsoft's implementation to close broken connections before reopening them
+		public override void Open()
+		{
+			if (this.State == ConnectionState.Broken)
+			{
+				this.Close();
+			}
+			base.Open();
+		}
+	}
+}
