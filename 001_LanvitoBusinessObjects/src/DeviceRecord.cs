@@ -6,7 +6,7 @@ namespace Lanvito.BusinessObjects
     // This class implemetns the IDeviceRecord interface, has properties
     // and methods consistent across all types of records.
     // </summary>
-    public abstract class DeviceRecord : IDeviceRecord
+    public abstract class DeviceRecord : IDeviceRecord, IBusinessObject
     {
         #region IDeviceRecord implementation
 

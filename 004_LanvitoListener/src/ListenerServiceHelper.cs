@@ -42,8 +42,8 @@ namespace Lanvito.Listener
 			}
 			finally
 			{
-				// This always runs, so settings are available only during Start and must be read
-				// before this point.
+				// This always runs; the loaded settings stay readable after it, as TxQueue reads
+				// its capture setting on the first record.
 				TextSettings.GetInstance().Dispose();
 			}
 		}
