@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 
 
 namespace Lanvito.BusinessObjects
@@ -10,6 +10,6 @@ namespace Lanvito.BusinessObjects
         /// <summary>
         /// Set-only; the mapper reads rows from the reader it is given.
         /// </summary>
-        OleDbDataReader Reader { set; }
+        DbDataReader Reader { set; }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Data.OleDb;
+using System.Data.Common;
 
 using Lanvito.Common;
 
@@ -26,7 +26,7 @@ namespace Lanvito.BusinessObjects
         /// <summary>
         /// Bind our JoinTableMapper to an OleDbReader
         /// </summary>
-        public OleDbDataReader Reader
+        public DbDataReader Reader
         {
             set
             {

@@ -5,7 +5,7 @@ using Lanvito.Common;
 using Lanvito.Common.Enums;
 using Lanvito.Common.Logging;
 using System.Data.AccessClient;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.Threading;
 
 #endregion
@@ -89,6 +89,20 @@ namespace Lanvito.Data
         }
 
         /// <summary>
+        /// Executes an insert query against the supplied database, its ? placeholders taking the
+        /// values in order.
+        /// </summary>
+        /// <param name="SQL">The insert query to be executed.</param>
+        /// <param name="Values">The values of its parameters.</param>
+        protected void Insert(string SQL, object[] Values)
+        {
+            Log.GetInstance().WriteLog(LogEntryType.Information, "Executing Insert DataOperationID = " + DataOperationID.ToString() + " SQL: " + SQL);
+
+            Thread InsertThread = new Thread(new ParameterizedThreadStart(ExecuteNonQuery));
+            InsertThread.Start(new object[] { SQL, Values });
+        }
+
+        /// <summary>
         /// Executes an update query against the supplied database.
         /// </summary>
         /// <param name="SQL">The update query to be executed.</param>
@@ -132,6 +146,10 @@ namespace Lanvito.Data
         /// <param name="SQL">The SQL query to execute.</param>
         private void ExecuteNonQuery(object SQL)
         {
+            // With parameters, SQL holds the query at index 0 and the values at index 1.
+            object[] Values = SQL is object[] ? (object[])((object[])SQL)[1] : new object[0];
+            if (SQL is object[]) SQL = ((object[])SQL)[0];
+
             try
             {
                 int RowsAffected = 0;
@@ -141,6 +159,12 @@ namespace Lanvito.Data
                     Connection.GetInstance().Open();
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = (string)SQL;
+                    foreach (object Value in Values)
+                    {
+                        DbParameter Parameter = Command.CreateParameter();
+                        Parameter.Value = Value;
+                        Command.Parameters.Add(Parameter);
+                    }
                     RowsAffected = Command.ExecuteNonQuery();
 
                     // Raised inside the try, so an exception thrown by an InsertComplete handler
@@ -177,7 +201,7 @@ namespace Lanvito.Data
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = SQL;
 
-                    using(OleDbDataReader Reader = (OleDbDataReader)Command.ExecuteReader())
+                    using(DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
                     {
                         // The mapper must finish reading during this assignment because the reader
                         // is closed right after.

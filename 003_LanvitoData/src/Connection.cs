@@ -11,7 +11,7 @@ namespace Lanvito.Data
 
 		private Connection()
 		{
-			base.ConnectionString = TextSettings.GetInstance()[Enums.SettingTypes.Database, "DataSource"];
+			base.ConnectionString = TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Database, "DataSource"];
 			base.Open();
 		}
 

@@ -39,20 +39,10 @@ namespace Lanvito.Tests
             Assert.Equal("OPERATOR", rec.Text);
         }
 
-        private static DeviceRecord Parse(byte[] Raw)
-        {
-            DeviceRecord rec = Raw[2] >= 0xA0 || Raw[2] == 0x5D ? (DeviceRecord)new TimestampedHeaderRecord() : new DSD201EventRecord();
-            rec.FromByteArray(Raw);
-            return rec;
-        }
-
         [Fact]
         public void CycleReportTakesTheHeaderValuesOfAWholeCycle()
         {
-            var raw = Records.Cycle("05");
-            CycleReport report = new CycleReport();
-            report.AddRecord(Parse(raw[raw.Count - 1]));
-            for (int i = 0; i < raw.Count - 1; i++) report.AddRecord(Parse(raw[i]));
+            CycleReport report = Records.Report(Records.Cycle("05").ConvertAll(r => Records.Parse(r)));
 
             Assert.True(report.Validate());
             Assert.Equal(42, report.CycleCount);
@@ -72,13 +62,13 @@ namespace Lanvito.Tests
             var raw = Records.Cycle("05");
             CycleReport report = new CycleReport();
             // Before the end record, every other record is out of range.
-            Assert.Throws<ArgumentOutOfRangeException>(() => report.AddRecord(Parse(raw[8])));
-            report.AddRecord(Parse(raw[9]));
-            Assert.Throws<ArgumentOutOfRangeException>(() => report.AddRecord(Parse(Records.Event(0x12, 1234, 364, 'A', "OFF BY ONE", 3, "05MAR142017"))));
-            report.AddRecord(Parse(raw[8]));
-            Assert.Throws<IndexOutOfRangeException>(() => report.AddRecord(Parse(raw[8])));
+            Assert.Throws<ArgumentOutOfRangeException>(() => report.AddRecord(Records.Parse(raw[8])));
+            report.AddRecord(Records.Parse(raw[9]));
+            Assert.Throws<ArgumentOutOfRangeException>(() => report.AddRecord(Records.Parse(Records.Event(0x12, 1234, 364, 'A', "OFF BY ONE", 3, "05MAR142017"))));
+            report.AddRecord(Records.Parse(raw[8]));
+            Assert.Throws<IndexOutOfRangeException>(() => report.AddRecord(Records.Parse(raw[8])));
             Assert.False(report.Validate()); // no start yet
-            report.AddRecord(Parse(raw[7]));
+            report.AddRecord(Records.Parse(raw[7]));
             Assert.True(report.Validate());
         }
     }

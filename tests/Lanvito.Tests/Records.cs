@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
+using Lanvito.BusinessObjects;
+
 namespace Lanvito.Tests
 {
     /// <summary>
@@ -27,21 +29,44 @@ namespace Lanvito.Tests
         /// <summary>
         /// One whole cycle of machine 1234, station A: its header records, a start, an alarm and an end.
         /// </summary>
-        public static List<byte[]> Cycle(string Day)
+        public static List<byte[]> Cycle(string Day, char Station = 'A', string Operator = "1001")
         {
             return new List<byte[]>
             {
-                Header(0xA2, 1234, 275, 'A', "CYCLE COUNT", "42"),
-                Header(0x5D, 1234, 286, 'A', "DISINF COUNT", "7"),
-                Header(0xE8, 1234, 297, 'A', "OPERATOR", "1001"),
-                Header(0xE9, 1234, 308, 'A', "PATIENT", "2002"),
-                Header(0xEA, 1234, 319, 'A', "PHYSICIAN", "3003"),
-                Header(0xE7, 1234, 330, 'A', "SCOPE", "4004"),
-                Header(0xEB, 1234, 341, 'A', "SSG RATIO", "123456789"),
-                Event(0x56, 1234, 352, 'A', "CYCLE START", 3, Day + "MAR141517"),
-                Event(0x12, 1234, 363, 'A', "LOW PRESSURE", 3, Day + "MAR142017"),
-                Event(0x30, 1234, 374, 'A', "CYCLE END", 3, Day + "MAR143017"),
+                Header(0xA2, 1234, 275, Station, "CYCLE COUNT", "42"),
+                Header(0x5D, 1234, 286, Station, "DISINF COUNT", "7"),
+                Header(0xE8, 1234, 297, Station, "OPERATOR", Operator),
+                Header(0xE9, 1234, 308, Station, "PATIENT", "2002"),
+                Header(0xEA, 1234, 319, Station, "PHYSICIAN", "3003"),
+                Header(0xE7, 1234, 330, Station, "SCOPE", "4004"),
+                Header(0xEB, 1234, 341, Station, "SSG RATIO", "123456789"),
+                Event(0x56, 1234, 352, Station, "CYCLE START", 3, Day + "MAR141517"),
+                Event(0x12, 1234, 363, Station, "LOW PRESSURE", 3, Day + "MAR142017"),
+                Event(0x30, 1234, 374, Station, "CYCLE END", 3, Day + "MAR143017"),
             };
+        }
+
+        /// <summary>
+        /// A record of the kind its type byte names, parsed from its bytes.
+        /// </summary>
+        public static DeviceRecord Parse(byte[] Raw, DateTime Stamp = default(DateTime))
+        {
+            bool header = Raw.Length == 39;
+            DeviceRecord rec = header ? (DeviceRecord)new TimestampedHeaderRecord() : new DSD201EventRecord();
+            rec.FromByteArray(Raw);
+            if (header) ((TimestampedHeaderRecord)rec).Timestamp = Stamp == default(DateTime) ? new DateTime(2017, 3, 5, 14, 10, 0) : Stamp;
+            return rec;
+        }
+
+        /// <summary>
+        /// The cycle report of a cycle's records, built as CycleReport requires: the end first.
+        /// </summary>
+        public static CycleReport Report(List<DeviceRecord> Cycle)
+        {
+            CycleReport report = new CycleReport();
+            report.AddRecord(Cycle[Cycle.Count - 1]);
+            for (int i = 0; i < Cycle.Count - 1; i++) report.AddRecord(Cycle[i]);
+            return report;
         }
 
         private static List<byte> Start(byte Type, int Machine, int LogNumber, char Station, string Text)

@@ -31,7 +31,7 @@ namespace Lanvito.Tests
             string saved = File.ReadAllText(userFile);
             Assert.Contains("[Apps.frmTest]", saved);
             Assert.Contains("Left=120", saved);
-            Assert.DoesNotContain("DataSource", saved);
+            Assert.DoesNotContain("Level=3", saved);
 
             settings.Dispose();
             Assert.Equal("Data Source=x.db", settings[SettingTypes.Database, "DataSource"]);

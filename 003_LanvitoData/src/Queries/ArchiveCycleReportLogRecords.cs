@@ -2,7 +2,7 @@ using System;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.Data.AccessClient;
 
 namespace Lanvito.Data.Queries
@@ -40,12 +40,12 @@ namespace Lanvito.Data.Queries
 			_sql = _sql.Replace("\t", " ");
 	
 			AccessConnection connection = Connection.GetInstance();
-			OleDbTransaction transaction = null;
+			DbTransaction transaction = null;
 		
 			try
 			{
 				connection.Open();
-				transaction = (OleDbTransaction) connection.BeginTransaction();
+				transaction = (DbTransaction) connection.BeginTransaction();
 				
 				using(AccessCommand command = new AccessCommand())
 				{

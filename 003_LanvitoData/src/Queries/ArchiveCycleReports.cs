@@ -2,7 +2,7 @@ using System;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.Data.AccessClient;
 
 namespace Lanvito.Data.Queries
@@ -36,14 +36,14 @@ namespace Lanvito.Data.Queries
 			_sql = _sql.Replace("\t", " ");
 	
 			AccessConnection connection = Connection.GetInstance();
-			OleDbTransaction transaction = null;
+			DbTransaction transaction = null;
 		
 			try
 			{
 				connection.Open();
-				// The cast needs an OleDbTransaction; any other type throws here, and the catch
+				// The cast needs a DbTransaction; any other type throws here, and the catch
 				// then finds a null transaction, so it only logs and rethrows.
-				transaction = (OleDbTransaction) connection.BeginTransaction();
+				transaction = (DbTransaction) connection.BeginTransaction();
 				
 				using(AccessCommand command = new AccessCommand())
 				{

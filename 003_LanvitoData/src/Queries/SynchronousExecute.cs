@@ -6,7 +6,7 @@ using Lanvito.Common;
 using Lanvito.Common.Enums;
 using Lanvito.Common.Logging;
 using System.Collections;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.Data.AccessClient;
 
 #endregion
@@ -175,7 +175,7 @@ namespace Lanvito.Data.Queries
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = SQL;
 
-                    using (OleDbDataReader Reader = (OleDbDataReader)Command.ExecuteReader())
+                    using (DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
                     {
                         // The Reader setter must consume every row it needs during this
                         // assignment, because the reader is closed on the next line and the
@@ -210,7 +210,7 @@ namespace Lanvito.Data.Queries
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = SQL;
 
-                    using (OleDbDataReader Reader = (OleDbDataReader)Command.ExecuteReader())
+                    using (DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
                     {
                         Mapper.Reader = Reader;
                         Reader.Close();

@@ -40,5 +40,48 @@ namespace Lanvito.Data.Queries
       {
          _record = Record;
       }
+
+      /// <summary>
+      /// Inserts the record into LogRecords; its outcome arrives through InsertComplete or
+      /// DataException.
+      /// </summary>
+      public void Insert()
+      {
+         try
+         {
+            string SQL = "insert into LogRecords ([Key], RecordType, IsAlarm, LogNumber, MachineID, Station, [Text], Program, Data, [Timestamp])" +
+                         " values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
+            object[] Values = LogRecordValues(_record);
+
+            base.Insert(SQL, new object[] { _record.Key, Values[0], Values[1], Values[2], Values[3], Values[4], Values[5], Values[6], Values[7], Values[8] });
+         }
+         catch (Exception Ex)
+         {
+            ErrorHandler.GetInstance().LogException("InsertLogRecord.Insert error: ", Ex);
+         }
+      }
+
+      /// <summary>
+      /// RecordType, IsAlarm, LogNumber, MachineID, Station, Text, Program, Data and Timestamp of
+      /// a record: Program for event records, Data for header records.
+      /// </summary>
+      internal static object[] LogRecordValues(IDeviceRecord Record)
+      {
+         DeviceRecord rec = (DeviceRecord)Record;
+         DSD201EventRecord eventRecord = rec as DSD201EventRecord;
+         DSD201HeaderRecord headerRecord = rec as DSD201HeaderRecord;
+         ITimestampedDeviceRecord timestamped = rec as ITimestampedDeviceRecord;
+
+         return new object[] {
+            rec.RecordType.ToString(),
+            rec.IsAlarm,
+            rec.LogNumber,
+            rec.MachineID,
+            rec.Station,
+            rec.Text,
+            eventRecord != null ? (object)eventRecord.Program : DBNull.Value,
+            headerRecord != null ? (object)headerRecord.Data : DBNull.Value,
+            timestamped != null ? (object)timestamped.Timestamp : DBNull.Value };
+      }
    }
 }

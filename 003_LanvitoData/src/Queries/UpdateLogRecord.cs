@@ -1,3 +1,4 @@
+using System;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 
@@ -13,6 +14,26 @@ namespace Lanvito.Data.Queries
         public UpdateLogRecord(IDeviceRecord Record)
         {
             _record = Record;
+        }
+
+        /// <summary>
+        /// Updates the record's row in LogRecords, found by its key; the outcome arrives through
+        /// InsertComplete or DataException.
+        /// </summary>
+        public void Update()
+        {
+            try
+            {
+                string SQL = "update LogRecords set RecordType=?, IsAlarm=?, LogNumber=?, MachineID=?, Station=?, [Text]=?, Program=?, Data=?, [Timestamp]=?" +
+                             " where [Key]=?";
+                object[] Values = InsertLogRecord.LogRecordValues(_record);
+
+                base.Insert(SQL, new object[] { Values[0], Values[1], Values[2], Values[3], Values[4], Values[5], Values[6], Values[7], Values[8], _record.Key });
+            }
+            catch (Exception Ex)
+            {
+                ErrorHandler.GetInstance().LogException("UpdateLogRecord.Update error: ", Ex);
+            }
         }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using System.Data.OleDb;
+using System.Data.Common;
 
 using Lanvito.Common;
 
@@ -28,7 +28,7 @@ namespace Lanvito.Data
         /// <summary>
         /// Bind our DeviceRecordMapper to an OleDbReader
         /// </summary>
-        public OleDbDataReader Reader
+        public DbDataReader Reader
         {
             set
             {
