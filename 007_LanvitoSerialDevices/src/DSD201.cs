@@ -4,6 +4,7 @@ using System.IO.Ports;
 using System.Windows.Forms;
 
 using Lanvito.Comm;
+using Sax.Communications.Community;
 using Lanvito.Common;
 using Lanvito.Common.Enums;
 using Lanvito.Common.Logging;

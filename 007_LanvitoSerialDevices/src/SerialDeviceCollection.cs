@@ -22,7 +22,7 @@ namespace Lanvito.SerialDevices
 
         private SupportedSerialDevices _serialDeviceType = SupportedSerialDevices.DSD201;
 
-        private SupportedCommDevices _commPortType = SupportedCommDevices.Unknown;
+        private SupportedCommDevices _commPortType = SupportedCommDevices.CommPort;
 
         private bool _showExceptions = false;
         private bool _timerStarted = false;
