@@ -13,6 +13,11 @@ namespace Lanvito.Listener
 	public class ListenerServiceHelper
 	{
 		/// <summary>
+		/// True runs the software-simulated DSD201 on the simulated comm port.
+		/// </summary>
+		public bool Simulate = false;
+
+		/// <summary>
 		/// Order matters: the logs must exist before Log and ErrorHandler use them, because
 		/// everything after, including the catch, reports through them. Failures are logged, not
 		/// rethrown, so the service still starts even with no devices loaded.
@@ -30,7 +35,8 @@ namespace Lanvito.Listener
 				LogSettingNamesAndValues();
 				// Any earlier collection was disposed by Stop or Shutdown.
 				Devices = new SerialDeviceCollection(PrimaryLog);
-				Devices.SerialDeviceType = SupportedSerialDevices.Lanvito;
+				Devices.SerialDeviceType = Simulate ? SupportedSerialDevices.DSD201SoftwareSimulation : SupportedSerialDevices.DSD201;
+				if (Simulate) Devices.CommDeviceType = Lanvito.Comm.SupportedCommDevices.CommPortSoftwareSimulation;
                 int DevicesLoaded = Devices.LoadDevices();
 				Log.GetInstance().WriteLog(String.Format("ListenerService reports {0} devices loaded", DevicesLoaded), EventLogEntryType.Information);
 				CacheManager.GetInstance().Start();
