@@ -20,6 +20,7 @@ namespace Lanvito.Reporting
                     using (Lanvito.Data.Queries.UpdateAdmin q = new Lanvito.Data.Queries.UpdateAdmin(Hash(NewPwd)))
                     {
                         result = (q.Update() != 0);
+                        if (result) _pwd = NewPwd;
                     }
                 }
             }

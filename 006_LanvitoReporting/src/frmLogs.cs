@@ -297,36 +297,36 @@ namespace Lanvito.Reporting {
 
 			// Load report settings
 			string value = string.Empty;
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Landscape"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Landscape"];
 			// An empty setting means nothing was saved, so the dialog's defaults are kept.
 			if (!value.Equals(string.Empty))
 				pageSetup.PageSettings.Landscape = System.Convert.ToBoolean(value);
 
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Left"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Left"];
 			if (!value.Equals(string.Empty))
 				pageSetup.PageSettings.Margins.Left = System.Convert.ToInt32(value);
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Right"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Right"];
 			if (!value.Equals(string.Empty))
 				pageSetup.PageSettings.Margins.Right = System.Convert.ToInt32(value);
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Top"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Top"];
 			if (!value.Equals(string.Empty))
 				pageSetup.PageSettings.Margins.Top = System.Convert.ToInt32(value);
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Bottom"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Bottom"];
 			if (!value.Equals(string.Empty))
 				pageSetup.PageSettings.Margins.Bottom = System.Convert.ToInt32(value);
 
 			// Load export default directory
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "InitialDirectory"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "InitialDirectory"];
 			if (!value.Equals(string.Empty))
 				openExportFile.InitialDirectory = value;
 
 			// Load auto refresh setting
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "AutoRefresh"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "AutoRefresh"];
 			if (!value.Equals(string.Empty))
 				autoRefreshTimer.AutoRefreshEnabled = System.Convert.ToBoolean(value);
 
 			// Column widths
-			value = Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Columns"];
+			value = Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Columns"];
 			if (value != string.Empty) {
 				// Only the first character of the delimiter is used to split. The saved string
 				// ends with a delimiter after every width, including the last, so two columns save
@@ -337,19 +337,19 @@ namespace Lanvito.Reporting {
 
 		protected override void SaveState() {
 			base.SaveState();
-			Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Landscape"] = pageSetup.PageSettings.Landscape.ToString();
-			Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Left"] = pageSetup.PageSettings.Margins.Left.ToString();
-			Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Top"] = pageSetup.PageSettings.Margins.Top.ToString();
-			Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Right"] = pageSetup.PageSettings.Margins.Right.ToString();
-			Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Margins.Bottom"] = pageSetup.PageSettings.Margins.Bottom.ToString();
-			Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "AutoRefresh"] = autoRefreshTimer.AutoRefreshEnabled.ToString();
+			Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Landscape"] = pageSetup.PageSettings.Landscape.ToString();
+			Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Left"] = pageSetup.PageSettings.Margins.Left.ToString();
+			Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Top"] = pageSetup.PageSettings.Margins.Top.ToString();
+			Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Right"] = pageSetup.PageSettings.Margins.Right.ToString();
+			Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Margins.Bottom"] = pageSetup.PageSettings.Margins.Bottom.ToString();
+			Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "AutoRefresh"] = autoRefreshTimer.AutoRefreshEnabled.ToString();
 
 			if (openExportFile.FileName != null)
 				if (openExportFile.FileName != string.Empty) {
 					// The folder of the last export becomes the dialog's starting folder next
 					// time.
 					string value = System.IO.Path.GetDirectoryName(openExportFile.FileName);
-					Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "InitialDirectory"] = value;
+					Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "InitialDirectory"] = value;
 				}
 
 			// Widths are saved only once the grid has shown rows. A session with no data leaves
@@ -360,7 +360,7 @@ namespace Lanvito.Reporting {
 					value = value + col.Width.ToString() + Constants.ElementDelimiter;
 
 				if (value != string.Empty)
-					Lanvito.Common.TextSettings.GetInstance()[Enums.SettingTypes.Misc, this.Name, "Columns"] = value;
+					Lanvito.Common.TextSettings.GetInstance()[Lanvito.Common.Enums.SettingTypes.Misc, this.Name, "Columns"] = value;
 			}
 		}
 		#endregion
