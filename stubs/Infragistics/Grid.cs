@@ -263,16 +263,17 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        // Text is drawn at points: Mono's printing drops text drawn into a layout rectangle.
         private float DrawSection(Graphics Graphics, PrintSection Section, Font Font, Rectangle Area, float Top)
         {
             string[] texts = { Section.TextLeft, Section.TextCenter, Section.TextRight };
-            StringAlignment[] alignments = { StringAlignment.Near, StringAlignment.Center, StringAlignment.Far };
             for (int i = 0; i < 3; i++)
             {
                 if (string.IsNullOrEmpty(texts[i])) continue;
                 string text = texts[i].Replace("[Date Printed]", DateTime.Now.ToShortDateString()).Replace("[Page #]", _page.ToString());
-                using (StringFormat format = new StringFormat { Alignment = alignments[i] })
-                    Graphics.DrawString(text, Font, Brushes.Black, new RectangleF(Area.Left, Top, Area.Width, Font.GetHeight(Graphics) + 2), format);
+                float width = Graphics.MeasureString(text, Font).Width;
+                float x = i == 0 ? Area.Left : i == 1 ? Area.Left + (Area.Width - width) / 2 : Area.Right - width;
+                Graphics.DrawString(text, Font, Brushes.Black, x, Top);
             }
             return Font.GetHeight(Graphics) * 1.5f;
         }
@@ -284,8 +285,14 @@ namespace Infragistics.Win.UltraWinGrid
             foreach (DataGridViewColumn column in Columns)
             {
                 float width = column.Width * Scale;
-                using (StringFormat format = new StringFormat { Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap })
-                    Graphics.DrawString(Text(column), Font, Brush, new RectangleF(x, Top, width, Height), format);
+                string text = Text(column);
+                // Cut to the column's width, ending with an ellipsis.
+                if (Graphics.MeasureString(text, Font).Width > width)
+                {
+                    while (text.Length > 0 && Graphics.MeasureString(text + "...", Font).Width > width) text = text.Substring(0, text.Length - 1);
+                    text += "...";
+                }
+                Graphics.DrawString(text, Font, Brush, x, Top);
                 x += width;
             }
         }

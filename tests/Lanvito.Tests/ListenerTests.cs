@@ -16,11 +16,6 @@ namespace Lanvito.Tests
 {
     public class ListenerTests
     {
-        private static string Repo
-        {
-            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../..")); }
-        }
-
         private static object Scalar(string Database, string Sql)
         {
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + Database))
@@ -66,17 +61,17 @@ namespace Lanvito.Tests
             string appFolder = Path.Combine(folder, "C:/Program Files/Lanvito");
             string database = Path.Combine(appFolder, "Lanvito.db");
             Directory.CreateDirectory(appFolder);
-            File.Copy(Path.Combine(Repo, "004_LanvitoListener/Lanvito.ini"), Path.Combine(appFolder, "Lanvito.ini"));
+            File.Copy(Path.Combine(Work.Repo, "004_LanvitoListener/Lanvito.ini"), Path.Combine(appFolder, "Lanvito.ini"));
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
             {
                 connection.Open();
-                using (SqliteCommand command = new SqliteCommand(File.ReadAllText(Path.Combine(Repo, "003_LanvitoData/Lanvito.sql")), connection)) command.ExecuteNonQuery();
+                using (SqliteCommand command = new SqliteCommand(File.ReadAllText(Path.Combine(Work.Repo, "003_LanvitoData/Lanvito.sql")), connection)) command.ExecuteNonQuery();
             }
 
             Process socat = Work.Socat(folder);
             string lockFile = Path.Combine(folder, "listener.lock");
             ProcessStartInfo info = new ProcessStartInfo("mono-service", "-l:" + lockFile + " -d:" + folder + " " +
-                Path.Combine(Repo, "004_LanvitoListener/bin/Debug/net48/Lanvito.Listener.exe"));
+                Path.Combine(Work.Repo, "004_LanvitoListener/bin/Debug/net48/Lanvito.Listener.exe"));
             info.UseShellExecute = false;
             Process.Start(info).WaitForExit();
             Assert.True(WaitFor(() => File.Exists(lockFile) && new FileInfo(lockFile).Length > 0), "the service did not start");

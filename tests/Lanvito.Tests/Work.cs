@@ -16,6 +16,11 @@ namespace Lanvito.Tests
     {
         public static readonly string Folder = Path.Combine(Path.GetTempPath(), "lanvito-work-" + Guid.NewGuid());
 
+        public static string Repo
+        {
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../..")); }
+        }
+
         public static string AppFolder
         {
             get { return Utilities.PathSlash(Path.Combine(Folder, "C:/Program Files/Lanvito")); }
