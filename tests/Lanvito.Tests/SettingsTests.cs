@@ -33,6 +33,11 @@ namespace Lanvito.Tests
             Assert.Contains("Left=120", saved);
             Assert.DoesNotContain("Level=3", saved);
 
+            // Load() reads the user's file back over what is in memory.
+            settings[SettingTypes.Apps, "frmTest", "Left"] = "7";
+            settings.Load();
+            Assert.Equal("120", settings[SettingTypes.Apps, "frmTest", "Left"]);
+
             settings.Dispose();
             Assert.Equal("Data Source=x.db", settings[SettingTypes.Database, "DataSource"]);
         }
