@@ -73,7 +73,7 @@ namespace Lanvito.Tests
         [Fact]
         public void PrintSendsTheLogsToThePdfPrinter()
         {
-            string pdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            string pdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             int before = Directory.Exists(pdfFolder) ? Directory.GetFiles(pdfFolder, "*.pdf").Length : 0;
             frmLogs form = ShowLogsOf("1234A");
             try
