@@ -78,7 +78,8 @@ namespace Lanvito.Tests
             int pid = Convert.ToInt32(File.ReadAllText(lockFile).Trim());
             try
             {
-                Thread.Sleep(2000);
+                // Time for the service to open COM1.
+                Thread.Sleep(4000);
                 // Header records are stamped to the minute, so both sends fall in one minute.
                 while (DateTime.Now.Second > 30) Thread.Sleep(500);
                 Work.Feed(folder, Bytes(Records.Cycle("05")));

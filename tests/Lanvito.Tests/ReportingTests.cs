@@ -191,6 +191,8 @@ namespace Lanvito.Tests
             }
         }
 
+        private static System.Text.StringBuilder _output = new System.Text.StringBuilder();
+
         private static Process StartApp(string Home)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(Work.Repo, "006_LanvitoReporting/bin/Debug/net48/Lanvito.Reporting.exe"));
@@ -198,18 +200,39 @@ namespace Lanvito.Tests
             info.UseShellExecute = false;
             info.EnvironmentVariables["HOME"] = Home;
             info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Home, ".config");
-            return Process.Start(info);
+            info.RedirectStandardOutput = true;
+            info.RedirectStandardError = true;
+            Process app = Process.Start(info);
+            app.OutputDataReceived += (s, e) => { lock (_output) _output.AppendLine(e.Data); };
+            app.ErrorDataReceived += (s, e) => { lock (_output) _output.AppendLine(e.Data); };
+            app.BeginOutputReadLine();
+            app.BeginErrorReadLine();
+            return app;
         }
 
-        private static string WaitForWindow(Process App)
+        /// <summary>
+        /// Starts the app and waits for its Cycles window. Xvfb now and then refuses a connection
+        /// made while xdotool is connected; a start that fails so is tried again.
+        /// </summary>
+        private static string StartAndWait(string Home, out Process App)
         {
-            for (int i = 0; i < 300; i++)
+            for (int attempt = 0; ; attempt++)
             {
-                string window = Xdotool("search --name \"^Cycles$\"");
-                if (window != string.Empty) return window.Split('\n')[0];
-                Thread.Sleep(100);
+                lock (_output) _output.Clear();
+                App = StartApp(Home);
+                Thread.Sleep(2000);
+                for (int i = 0; i < 100 && !App.HasExited; i++)
+                {
+                    string window = Xdotool("search --name \"^Cycles$\"");
+                    if (window != string.Empty) return window.Split('\n')[0];
+                    Thread.Sleep(300);
+                }
+                if (App.HasExited) App.WaitForExit();
+                string output;
+                lock (_output) output = _output.ToString();
+                if (attempt < 2 && App.HasExited && output.Contains("Could not open display")) continue;
+                throw new Exception("the Cycles window did not show: " + output);
             }
-            throw new Exception("the Cycles window did not show");
         }
 
         /// <summary>
@@ -221,9 +244,9 @@ namespace Lanvito.Tests
         {
             File.WriteAllText(Path.Combine(Work.AppFolder, "Lanvito.ini"), "[Database]\nDataSource=Data Source=" + Db.File + "\n");
             string home = Path.Combine(Work.Folder, "home");
-            Process app = StartApp(home);
-            string window = WaitForWindow(app);
-            Thread.Sleep(2000);
+            Process app;
+            string window = StartAndWait(home, out app);
+            Thread.Sleep(1000);
             Xdotool("windowmove " + window + " 140 90");
             Thread.Sleep(1000);
             string[] size = Xdotool("getwindowgeometry --shell " + window).Split('\n').Where(l => l.StartsWith("WIDTH")).ToArray();
@@ -237,11 +260,10 @@ namespace Lanvito.Tests
             Assert.Contains("Left=140", saved);
             Assert.Contains("Top=90", saved);
 
-            app = StartApp(home);
+            window = StartAndWait(home, out app);
             try
             {
-                window = WaitForWindow(app);
-                Thread.Sleep(2000);
+                Thread.Sleep(1000);
                 string geometry = Xdotool("getwindowgeometry --shell " + window);
                 Assert.Contains("X=140", geometry);
                 Assert.Contains("Y=90", geometry);
