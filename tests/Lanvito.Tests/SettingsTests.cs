@@ -39,7 +39,7 @@ namespace Lanvito.Tests
             Assert.Equal("120", settings[SettingTypes.Apps, "frmTest", "Left"]);
 
             settings.Dispose();
-            Assert.Equal("Data Source=x.db", settings[SettingTypes.Database, "DataSource"]);
+            Assert.Equal("3", settings.GetSettings(SettingTypes.AppSettings, "General")["Level"]);
         }
     }
 
