@@ -127,8 +127,8 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     /// <summary>
-    /// A grid on a DataGridView: it binds its DataSource and raises InitializeRow for each bound
-    /// row, applying the row's appearance (bold and fore colour) to it.
+    /// A grid on a DataGridView: once it has bound its DataSource, it raises InitializeRow for each
+    /// bound row and applies the row's appearance (bold and fore colour) to it.
     /// </summary>
     public class UltraGrid : DataGridView
     {
@@ -148,16 +148,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridLayout DisplayLayout { get { return _layout; } }
 
-        public new object DataSource
-        {
-            get { return base.DataSource; }
-            set
-            {
-                base.DataSource = value;
-                InitializeRows();
-            }
-        }
-
+        /// <summary>
+        /// Raised once the bound rows exist.
+        /// </summary>
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
