@@ -139,9 +139,11 @@ namespace Lanvito.Reporting {
 		}
 
 		private void query_DataException(object sender, DataExceptionEventArgs e) {
-			this.Invoke(new UpdateDisplay(delegate { this.Cursor = Cursors.Default; }));
 			ErrorHandler.GetInstance().LogException("UI query error SQL=" + e.SQL, e.Ex);
-			this.Invoke(new UpdateDisplay(delegate { App.ShowError("Error reported retrieving database data", string.Format("SQL={0}\r\nEx={1}", e.SQL, e.Ex.ToString())); }));
+			this.Invoke(new UpdateDisplay(delegate {
+				this.Cursor = Cursors.Default;
+				App.ShowError("Error reported retrieving database data", string.Format("SQL={0}\r\nEx={1}", e.SQL, e.Ex.ToString()));
+			}));
 		}
 
 		private void DisplayData() {

@@ -41,17 +41,6 @@ namespace Lanvito.Reporting
 		private static readonly string[] _captions = { "Machine / Station", "Date", "Operator", "Patient", "Physician", "Scope", "Event" };
 		private ComboBox[] _choices = new ComboBox[_keys.Length];
 		private bool _filling = false;
-
-		/// <summary>
-		/// One choice: its text and the criterion value.
-		/// </summary>
-		private class Choice
-		{
-			public string Text;
-			public string Value;
-			public Choice(string Text, string Value) { this.Text = Text; this.Value = Value; }
-			public override string ToString() { return Text; }
-		}
 		#endregion
 
 		#region Constructors
@@ -75,8 +64,8 @@ namespace Lanvito.Reporting
 
 		#region Public methods
 		/// <summary>
-		/// Fills the choices from the database, each with "(All)" first; the newest date is
-		/// chosen, which raises FilterCriteriaChanged.
+		/// Fills the choices from the database, each with "(All)" first; a choice's text is its
+		/// criterion value. The newest date is chosen, which raises FilterCriteriaChanged.
 		/// </summary>
 		public void SelectorsLoad()
 		{
@@ -85,28 +74,28 @@ namespace Lanvito.Reporting
 			{
 				foreach (Lanvito.Data.Enums.CycleReportAttributes attribute in Enum.GetValues(typeof(Lanvito.Data.Enums.CycleReportAttributes)))
 				{
-					List<Choice> choices = new List<Choice>();
+					List<string> choices = new List<string>();
 					foreach (DictionaryEntry[] row in new SelectDistinctCycleReportAttribute().Select(attribute, true))
 					{
 						if (row[0].Value == DBNull.Value) continue;
 						if (attribute == Lanvito.Data.Enums.CycleReportAttributes.MachineStation)
-							choices.Add(new Choice(row[0].Value.ToString() + row[1].Value.ToString(), row[0].Value.ToString() + row[1].Value.ToString()));
+							choices.Add(row[0].Value.ToString() + row[1].Value.ToString());
 						else if (attribute == Lanvito.Data.Enums.CycleReportAttributes.Date)
 						{
 							string day = Convert.ToDateTime(row[0].Value).Date.ToShortDateString();
-							if (!choices.Exists(c => c.Value == day)) choices.Add(new Choice(day, day));
+							if (!choices.Contains(day)) choices.Add(day);
 						}
 						else
-							choices.Add(new Choice(row[0].Value.ToString(), row[0].Value.ToString()));
+							choices.Add(row[0].Value.ToString());
 					}
 					if (attribute == Lanvito.Data.Enums.CycleReportAttributes.Date)
-						choices.Sort((a, b) => Convert.ToDateTime(b.Value).CompareTo(Convert.ToDateTime(a.Value)));
+						choices.Sort((a, b) => Convert.ToDateTime(b).CompareTo(Convert.ToDateTime(a)));
 					Fill(_choices[(int)attribute], choices);
 				}
 
-				List<Choice> texts = new List<Choice>();
+				List<string> texts = new List<string>();
 				foreach (DictionaryEntry[] row in new SelectDistinctLogEventText().Select(true))
-					if (row[0].Value != DBNull.Value) texts.Add(new Choice(row[0].Value.ToString(), row[0].Value.ToString()));
+					if (row[0].Value != DBNull.Value) texts.Add(row[0].Value.ToString());
 				Fill(_choices[_keys.Length - 1], texts);
 			}
 			finally
@@ -120,11 +109,11 @@ namespace Lanvito.Reporting
 		#endregion
 
 		#region Private methods
-		private void Fill(ComboBox Box, List<Choice> Choices)
+		private void Fill(ComboBox Box, List<string> Choices)
 		{
 			Box.Items.Clear();
-			Box.Items.Add(new Choice("(All)", string.Empty));
-			foreach (Choice choice in Choices) Box.Items.Add(choice);
+			Box.Items.Add("(All)");
+			foreach (string choice in Choices) Box.Items.Add(choice);
 			Box.SelectedIndex = 0;
 		}
 
@@ -135,8 +124,8 @@ namespace Lanvito.Reporting
 			Dictionary<string, string> criteria = new Dictionary<string, string>();
 			for (int i = 0; i < _keys.Length; i++)
 			{
-				Choice choice = _choices[i].SelectedItem as Choice;
-				if (choice != null && choice.Value != string.Empty) criteria.Add(_keys[i], choice.Value);
+				// Item 0 is "(All)", which sets no criterion.
+				if (_choices[i].SelectedIndex > 0) criteria.Add(_keys[i], (string)_choices[i].SelectedItem);
 			}
 			FilterCriteriaChanged(this, new FilterCriteriaChangedEventArgs(criteria));
 		}
