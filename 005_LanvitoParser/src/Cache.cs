@@ -22,11 +22,32 @@ namespace Lanvito.Parser
         string ToString();
     }
 
-    public class LogRecordCacheItem : ICacheItem
+    /// <summary>
+    /// What the two kinds of cache item share: the pending operation and the verified flag.
+    /// </summary>
+    public abstract class CacheItem : ICacheItem
     {
-        private DeviceRecord _record;
         private long _pendingOperationID = 0;
         private bool _dbVerified = false;
+
+        public abstract string Key { get; }
+
+        public long PendingOperationID
+        {
+            get { return _pendingOperationID; }
+            set { _pendingOperationID = value; }
+        }
+
+        public bool DBVerified
+        {
+            get { return _dbVerified; }
+            set { _dbVerified = value; }
+        }
+    }
+
+    public class LogRecordCacheItem : CacheItem
+    {
+        private DeviceRecord _record;
 
         public LogRecordCacheItem(IDeviceRecord Record)
         {
@@ -38,21 +59,9 @@ namespace Lanvito.Parser
             get { return _record; }
         }
 
-        public string Key
+        public override string Key
         {
             get { return _record.Key; }
-        }
-
-        public long PendingOperationID
-        {
-            get { return _pendingOperationID; }
-            set { _pendingOperationID = value; }
-        }
-
-        public bool DBVerified
-        {
-            get { return _dbVerified; }
-            set { _dbVerified = value; }
         }
 
         public override string ToString()
@@ -61,11 +70,9 @@ namespace Lanvito.Parser
         }
     }
 
-    public class CycleReportCacheItem : ICacheItem
+    public class CycleReportCacheItem : CacheItem
     {
         private CycleReport _report;
-        private long _pendingOperationID = 0;
-        private bool _dbVerified = false;
 
         public CycleReportCacheItem(CycleReport Report)
         {
@@ -77,21 +84,9 @@ namespace Lanvito.Parser
             get { return _report; }
         }
 
-        public string Key
+        public override string Key
         {
             get { return _report.Key; }
-        }
-
-        public long PendingOperationID
-        {
-            get { return _pendingOperationID; }
-            set { _pendingOperationID = value; }
-        }
-
-        public bool DBVerified
-        {
-            get { return _dbVerified; }
-            set { _dbVerified = value; }
         }
 
         public override string ToString()
