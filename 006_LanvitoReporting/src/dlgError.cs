@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Printing;
 using System.Windows.Forms;
 
 namespace Lanvito.Reporting
@@ -67,6 +68,16 @@ namespace Lanvito.Reporting
 			this.Text = "Lanvito Reporting Print Preview";
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.ClientSize = new Size(800, 600);
+		}
+
+		/// <summary>
+		/// The preview leaves its own print controller on the Document; a standard one is given
+		/// back, so that the document prints, and previews, again.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			this.Document.PrintController = new StandardPrintController();
+			base.OnFormClosed(e);
 		}
 	}
 }
