@@ -60,6 +60,7 @@ namespace Lanvito.Reporting {
 			this.filterSelector = new Lanvito.Reporting.ucSelector();
 			this.autoRefreshTimer = new Lanvito.Reporting.ucAutoRefresh();
 			((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
+			this.ClientSize = new System.Drawing.Size(642, 512);
 			this.SuspendLayout();
 			// 
 			// grid
@@ -399,7 +400,6 @@ namespace Lanvito.Reporting {
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.ClientSize = new System.Drawing.Size(642, 512);
 			this.Controls.Add(this.autoRefreshTimer);
 			this.Controls.Add(this.filterSelector);
 			this.Controls.Add(this.btnShowGrouping);
