@@ -117,7 +117,7 @@ namespace Lanvito.Reporting {
 
 		#region Event handlers
 		/// <summary>
-		/// The selector chooses the newest day as it loads, which fills the grid.
+		/// The selector's choices start at "(All)"; the grid fills once a choice is made.
 		/// </summary>
 		private void frmCycles_Load(object sender, EventArgs e) {
 			filterSelector.SelectorsLoad();

@@ -65,7 +65,7 @@ namespace Lanvito.Reporting
 		#region Public methods
 		/// <summary>
 		/// Fills the choices from the database, each with "(All)" first; a choice's text is its
-		/// criterion value. The newest date is chosen, which raises FilterCriteriaChanged.
+		/// criterion value. Every choice starts at "(All)".
 		/// </summary>
 		public void SelectorsLoad()
 		{
@@ -102,9 +102,6 @@ namespace Lanvito.Reporting
 			{
 				_filling = false;
 			}
-
-			if (_choices[(int)Lanvito.Data.Enums.CycleReportAttributes.Date].Items.Count > 1)
-				_choices[(int)Lanvito.Data.Enums.CycleReportAttributes.Date].SelectedIndex = 1;
 		}
 		#endregion
 
