@@ -29,7 +29,6 @@ namespace Lanvito.Tests
             form.Show();
             UltraGrid grid = Ui.Field<UltraGrid>(form, "grid");
             ucSelector selector = Ui.Field<ucSelector>(form, "filterSelector");
-            Ui.Choose(selector, 1, "(All)");
             Ui.Choose(selector, 0, MachineStation);
             Ui.Until(() => grid.Rows.Count == 10, "the logs were not shown");
             return form;
@@ -78,6 +77,11 @@ namespace Lanvito.Tests
             frmLogs form = ShowLogsOf("1234A");
             try
             {
+                // A preview, opened and closed first, leaves the document printing.
+                System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 1000 };
+                close.Tick += (s, e) => { close.Stop(); Application.OpenForms.OfType<dlgPrintPreview>().Single().Close(); };
+                close.Start();
+                Ui.Call(form, "btnPrintPreview_Click", null, EventArgs.Empty);
                 Ui.Call(form, "btnPrint_Click", null, EventArgs.Empty);
                 Ui.Until(() => Directory.Exists(pdfFolder) && Directory.GetFiles(pdfFolder, "*.pdf").Length > before, "nothing was printed", 60);
             }
@@ -96,15 +100,18 @@ namespace Lanvito.Tests
             {
                 UltraGrid cycles = Ui.Field<UltraGrid>(form, "gridCycles");
                 UltraGrid records = Ui.Field<UltraGrid>(form, "gridRecords");
-                // The newest day is chosen as the window loads.
-                Ui.Until(() => cycles.Rows.Count == 1 && records.Rows.Count == 10, "the newest cycle was not shown");
+                ucSelector filterSelector = Ui.Field<ucSelector>(form, "filterSelector");
+                // Every choice starts at "(All)", and the grid stays empty until one is made.
+                Assert.All(Ui.Field<ComboBox[]>(filterSelector, "_choices"), box => Assert.Equal("(All)", box.SelectedItem));
+                Assert.Equal(0, cycles.Rows.Count);
+                Ui.Choose(filterSelector, 1, new DateTime(2017, 3, 6).ToShortDateString());
+                Ui.Until(() => cycles.Rows.Count == 1 && records.Rows.Count == 10, "the chosen day's cycle was not shown");
                 Assert.Equal("B", cycles.Rows[0].Cells["Station"].Value);
                 Assert.Equal(1009L, cycles.Rows[0].Cells["OperatorID"].Value);
                 Assert.Equal("123:456:78.9", cycles.Rows[0].Cells["SSGRatio"].Value);
 
-                ucSelector selector = Ui.Field<ucSelector>(form, "filterSelector");
-                Ui.Choose(selector, 1, "(All)");
-                Ui.Choose(selector, 6, "LOW PRESSURE");
+                Ui.Choose(filterSelector, 1, "(All)");
+                Ui.Choose(filterSelector, 6, "LOW PRESSURE");
                 Ui.Until(() => cycles.Rows.Count == 2, "both cycles were not shown");
                 cycles.CurrentCell = cycles.Rows[1].Cells[0];
                 Ui.Until(() => records.Rows.Count == 10 && (string)records.Rows[0].Cells["Station"].Value == "A", "the selected cycle's records were not shown");
@@ -236,6 +243,16 @@ namespace Lanvito.Tests
         }
 
         /// <summary>
+        /// Clicks the close button, the rightmost of the title bar's round buttons.
+        /// </summary>
+        private static void CloseByItsButton(string Window)
+        {
+            string[] size = Xdotool("getwindowgeometry --shell " + Window).Split('\n').Where(l => l.StartsWith("WIDTH")).ToArray();
+            int width = Convert.ToInt32(size[0].Substring(6));
+            Xdotool("mousemove --window " + Window + " " + (width - 38) + " 40 click 1");
+        }
+
+        /// <summary>
         /// The app as the README starts it: its own close button ends it, and the window comes
         /// back where it was.
         /// </summary>
@@ -249,10 +266,14 @@ namespace Lanvito.Tests
             Thread.Sleep(1000);
             Xdotool("windowmove " + window + " 140 90");
             Thread.Sleep(1000);
-            string[] size = Xdotool("getwindowgeometry --shell " + window).Split('\n').Where(l => l.StartsWith("WIDTH")).ToArray();
-            int width = Convert.ToInt32(size[0].Substring(6));
-            // The close button is the rightmost of the title bar's round buttons.
-            Xdotool("mousemove --window " + window + " " + (width - 33) + " 38 click 1");
+            // The Logs window, opened by its round button, closes by its own close button.
+            Xdotool("mousemove --window " + window + " 183 33 click 1");
+            string logs = string.Empty;
+            Ui.Until(() => (logs = Xdotool("search --name \"^Device Logs$\"").Split('\n')[0]) != string.Empty, "the Logs window did not show");
+            Thread.Sleep(1000);
+            CloseByItsButton(logs);
+            Ui.Until(() => Xdotool("search --name \"^Device Logs$\"") == string.Empty, "the Logs window did not close");
+            CloseByItsButton(window);
             Assert.True(app.WaitForExit(20000), "the app did not end");
 
             string saved = File.ReadAllText(Path.Combine(home, ".config/Lanvito/Lanvito.Reporting.ini"));
