@@ -46,8 +46,8 @@ namespace Lanvito.BusinessObjects
 
         #region IBusinessObject implementation
         /// <summary>
-        /// With yyyyMMddhhmm and a 12-hour hour, cycles twelve hours apart that agree otherwise
-        /// share a key; an unset timestamp shows as 000101010000.
+        /// Start and end timestamps are written as yyyyMMddHHmm (24-hour); an unset timestamp
+        /// shows as 000101010000.
         /// </summary>
         public string Key
         {
@@ -56,8 +56,8 @@ namespace Lanvito.BusinessObjects
                 return string.Format("{0}{1}{2}{3}",
                     this.MachineID.ToString("0000"),
                     this.Station,
-                    this.StartTimestamp.ToString("yyyyMMddhhmm"),
-                    this.EndTimestamp.ToString("yyyyMMddhhmm"));
+                    this.StartTimestamp.ToString("yyyyMMddHHmm"),
+                    this.EndTimestamp.ToString("yyyyMMddHHmm"));
             }
         }
 

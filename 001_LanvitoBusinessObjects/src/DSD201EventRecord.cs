@@ -31,9 +31,7 @@ namespace Lanvito.BusinessObjects
         #region BusinessObject overrides
         public override string Key
         {
-            // hh is a 12-hour clock with no AM/PM marker, so records at 01:00 and 13:00 that agree
-            // otherwise get the same key.
-            get { return this.Timestamp.ToString("yyyyMMddhhmm") + this.LogNumber.ToString("0000") + this.RecordType + this.MachineID.ToString("0000") + this.Station; }
+            get { return this.Timestamp.ToString("yyyyMMddHHmm") + this.LogNumber.ToString("0000") + this.RecordType + this.MachineID.ToString("0000") + this.Station; }
         }
 
         #endregion

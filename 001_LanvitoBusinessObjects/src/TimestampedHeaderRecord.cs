@@ -56,7 +56,7 @@ namespace Lanvito.BusinessObjects
         {
             // Unlike the header key, this key carries the timestamp and leaves out Data, so two
             // rows differing only in Data share a key.
-            get { return this.Timestamp.ToString("yyyyMMddhhmm") + this.LogNumber.ToString("0000") + this.RecordType + this.MachineID.ToString("0000") + this.Station; }
+            get { return this.Timestamp.ToString("yyyyMMddHHmm") + this.LogNumber.ToString("0000") + this.RecordType + this.MachineID.ToString("0000") + this.Station; }
         }
 
         #endregion

@@ -71,5 +71,15 @@ namespace Lanvito.Tests
             report.AddRecord(Records.Parse(raw[7]));
             Assert.True(report.Validate());
         }
+
+        [Fact]
+        public void CyclesTwelveHoursApartHaveTheirOwnKeys()
+        {
+            var morning = Records.Cycle("05", Hour: "02").ConvertAll(r => Records.Parse(r));
+            var afternoon = Records.Cycle("05").ConvertAll(r => Records.Parse(r));
+
+            Assert.NotEqual(Records.Report(afternoon).Key, Records.Report(morning).Key);
+            Assert.NotEqual(afternoon[7].Key, morning[7].Key); // the CycleStart records
+        }
     }
 }

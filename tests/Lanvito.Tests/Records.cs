@@ -29,7 +29,7 @@ namespace Lanvito.Tests
         /// <summary>
         /// One whole cycle of machine 1234, station A: its header records, a start, an alarm and an end.
         /// </summary>
-        public static List<byte[]> Cycle(string Day, char Station = 'A', string Operator = "1001")
+        public static List<byte[]> Cycle(string Day, char Station = 'A', string Operator = "1001", string Hour = "14")
         {
             return new List<byte[]>
             {
@@ -40,9 +40,9 @@ namespace Lanvito.Tests
                 Header(0xEA, 1234, 319, Station, "PHYSICIAN", "3003"),
                 Header(0xE7, 1234, 330, Station, "SCOPE", "4004"),
                 Header(0xEB, 1234, 341, Station, "SSG RATIO", "123456789"),
-                Event(0x56, 1234, 352, Station, "CYCLE START", 3, Day + "MAR141517"),
-                Event(0x12, 1234, 363, Station, "LOW PRESSURE", 3, Day + "MAR142017"),
-                Event(0x30, 1234, 374, Station, "CYCLE END", 3, Day + "MAR143017"),
+                Event(0x56, 1234, 352, Station, "CYCLE START", 3, Day + "MAR" + Hour + "1517"),
+                Event(0x12, 1234, 363, Station, "LOW PRESSURE", 3, Day + "MAR" + Hour + "2017"),
+                Event(0x30, 1234, 374, Station, "CYCLE END", 3, Day + "MAR" + Hour + "3017"),
             };
         }
 
