@@ -115,15 +115,17 @@ namespace Lanvito.Tests
         {
             Work.Enter();
             Db.Reset();
-            TextSettings.GetInstance()[SettingTypes.CacheManager, "CommitInterval"] = "200";
+            TextSettings.GetInstance()[SettingTypes.CacheManager, "CommitInterval"] = "500";
             TextSettings.GetInstance()[SettingTypes.CacheManager, "CommitGranularity"] = "1";
             List<byte[]> cycle = Records.Cycle("07");
             cycle.Insert(9, Records.Event(0x12, 1234, 364, 'A', "OUT OF STEP", 3, "07MAR142517"));
+            // The shipped commit interval; queued before the dispatcher starts, so this thread
+            // creates the TxQueue that the dispatcher reads.
+            foreach (byte[] record in cycle) TxQueue.GetInstance().Enqueue(new SerialDeviceTransmission(SupportedSerialDevices.DSD201, record));
             CacheManager.GetInstance().Start();
             ParseDispatcher.GetInstance().Start();
             try
             {
-                foreach (byte[] record in cycle) TxQueue.GetInstance().Enqueue(new SerialDeviceTransmission(SupportedSerialDevices.DSD201, record));
                 Assert.True(WaitFor(() => Counts(Db.File) == "11,1,10"), "the cycle was not stored: " + Counts(Db.File));
                 Assert.Equal(0L, Scalar(Db.File, "select count(*) from CycleReportLogRecords where LogRecordKey like '%0364%'"));
 
