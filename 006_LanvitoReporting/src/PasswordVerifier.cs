@@ -41,7 +41,7 @@ namespace Lanvito.Reporting
                     result = VerifyResult.Malformed;
                 else if (Pwd.Equals(PasswordVerifier._pwd))
                     result = VerifyResult.Valid;
-                else if (Common.Utilities.ByteArrayToString(_bd).Equals(Pwd))
+                else if (_pwd == null && Common.Utilities.ByteArrayToString(_bd).Equals(Pwd))
                     result = VerifyResult.Valid;
             }
             catch (Malformed) { result = VerifyResult.Malformed; }

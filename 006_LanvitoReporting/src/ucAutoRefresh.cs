@@ -31,6 +31,7 @@ namespace Lanvito.Reporting
         public ucAutoRefresh()
         {
             InitializeComponent();
+            this.ToggleEnabled();
         }
 
         #region Properties

@@ -161,6 +161,7 @@ namespace Lanvito.Tests
             using (dlgAdminPass dialog = new dlgAdminPass())
             {
                 dialog.Show();
+                Assert.Equal("The password is not correct.", Try(dialog, "CHANGEME"));
                 Assert.Equal("OK", Try(dialog, "Sesame12"));
             }
         }
