@@ -165,11 +165,12 @@ namespace Lanvito.Data
                         Parameter.Value = Value;
                         Command.Parameters.Add(Parameter);
                     }
-                    RowsAffected = Command.ExecuteNonQuery();
+                    lock (Connection.GetInstance()) RowsAffected = Command.ExecuteNonQuery();
 
                     // Raised inside the try, so an exception thrown by an InsertComplete handler
                     // is also logged and reported through DataException.
-                    InsertComplete((object)this, new InsertCompleteEventArgs((string)SQL, RowsAffected, DataOperationID));
+                    if (InsertComplete != null)
+                        InsertComplete((object)this, new InsertCompleteEventArgs((string)SQL, RowsAffected, DataOperationID));
                 }
             }
             catch (Exception Ex)
@@ -178,7 +179,8 @@ namespace Lanvito.Data
 
                 // Errors never reach the caller of Insert or Update. They are logged and then
                 // handed to DataException subscribers.
-                DataException((object)this, new DataExceptionEventArgs((string)SQL, Ex, DataOperationID));
+                if (DataException != null)
+                    DataException((object)this, new DataExceptionEventArgs((string)SQL, Ex, DataOperationID));
             }
         }
 
@@ -201,6 +203,7 @@ namespace Lanvito.Data
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = SQL;
 
+                    lock (Connection.GetInstance())
                     using(DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
                     {
                         // The mapper must finish reading during this assignment because the reader
@@ -211,14 +214,16 @@ namespace Lanvito.Data
 
                     // Subscribers receive the mapper itself, which by now holds the mapped
                     // results.
-                    SelectComplete((object)this, new SelectCompleteEventArgs(SQL, Mapper, DataOperationID));
+                    if (SelectComplete != null)
+                        SelectComplete((object)this, new SelectCompleteEventArgs(SQL, Mapper, DataOperationID));
                 }
             }
             catch (Exception Ex)
             {
                 ErrorHandler.GetInstance().LogException("AsynchronousExecute.ExecuteReader: ", Ex);
 
-                DataException((object)this, new DataExceptionEventArgs(SQL, Ex, DataOperationID));
+                if (DataException != null)
+                    DataException((object)this, new DataExceptionEventArgs(SQL, Ex, DataOperationID));
             }
         }
 

@@ -8,6 +8,7 @@ namespace Lanvito.Data
 	public class Connection : AccessConnection
 	{
 		private static Connection _instance = null;
+		private static readonly object _lock = new object();
 
 		private Connection()
 		{
@@ -21,8 +22,9 @@ namespace Lanvito.Data
 		/// </summary>
 		public static Connection GetInstance()
 		{
-			if(_instance == null)
-				_instance = new Connection();
+			lock (_lock)
+				if(_instance == null)
+					_instance = new Connection();
 			
 			return _instance;
 		}

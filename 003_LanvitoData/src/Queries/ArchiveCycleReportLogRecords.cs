@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 using System.Data;
@@ -34,7 +35,7 @@ namespace Lanvito.Data.Queries
 					" where\t\t CycleReportKey in (" +
 					"                   select\t[Key]" +
 					"                   from\t\tCycleReports" +
-					"                   where    StartTimestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter + ") " +
+					"                   where    StartTimestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ") " +
 					" and         LogRecordKey not in ( Select LogRecordKey from ArchiveCycleReportLogRecords)";
 
 			_sql = _sql.Replace("\t", " ");
@@ -74,7 +75,7 @@ namespace Lanvito.Data.Queries
 					   " where\t\t CycleReportKey in (" +
 					   "						select\t[Key]" +
 					   "						from\t\tCycleReports" +
-					   "						where    StartTimestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter + ")";
+					   "						where    StartTimestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ")";
 
 				_sql = _sql.Replace("\t", " ");
 

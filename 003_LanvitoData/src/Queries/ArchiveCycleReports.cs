@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 using System.Data;
@@ -30,7 +31,7 @@ namespace Lanvito.Data.Queries
 			_sql += " insert into ArchiveCycleReports ( [Key], MachineID, Station, StartTimestamp, EndTimestamp, CycleCount, DisinfectantCycleCount, OperatorID, PatientID, PhysicianID, ScopeID, SSGRatio ) " +
 				    " select\t\t CycleReports.Key, CycleReports.MachineID, CycleReports.Station, CycleReports.StartTimestamp, CycleReports.EndTimestamp, CycleReports.CycleCount, CycleReports.DisinfectantCycleCount, CycleReports.OperatorID, CycleReports.PatientID, CycleReports.PhysicianID, CycleReports.ScopeID, CycleReports.SSGRatio " +
 				    " from\t\t CycleReports" +
-				    " where\t\t CycleReports.StartTimestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter +
+				    " where\t\t CycleReports.StartTimestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
 				    " and         CycleReports.Key not in ( select [Key] from ArchiveCycleReports)";
 
 			_sql = _sql.Replace("\t", " ");
@@ -70,7 +71,7 @@ namespace Lanvito.Data.Queries
 				// Removes every report older than the date, including ones whose key an earlier
 				// run already archived.
 				_sql = " delete from  CycleReports" +
-					   " where        CycleReports.StartTimestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter;
+					   " where        CycleReports.StartTimestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 
 				_sql = _sql.Replace("\t", " ");
 

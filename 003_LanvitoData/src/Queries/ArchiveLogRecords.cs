@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 using System.Data;
@@ -29,7 +30,7 @@ namespace Lanvito.Data.Queries
 			_sql += " insert into ArchiveLogRecords ( [Key], RecordType, IsAlarm, LogNumber, MachineID, Station, [Text], Program, Data, [Timestamp] )" +
 					" select LogRecords.Key, LogRecords.RecordType, LogRecords.IsAlarm, LogRecords.LogNumber, LogRecords.MachineID, LogRecords.Station, LogRecords.Text, LogRecords.Program, LogRecords.Data, LogRecords.Timestamp" +
 					" from\tLogRecords" +
-					" where  LogRecords.Timestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter +
+					" where  LogRecords.Timestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
 					" and    LogRecords.Key not in ( select [Key] from ArchiveLogRecords)";
 
 			_sql = _sql.Replace("\t", " ");
@@ -66,7 +67,7 @@ namespace Lanvito.Data.Queries
 			{
 				// Removes every older record, including ones an earlier run already archived.
 				_sql = " delete from LogRecords" +
-					   " where       LogRecords.Timestamp < " + Constants.DateDelimiter + _date + Constants.DateDelimiter;
+					   " where       LogRecords.Timestamp < " + Constants.DateDelimiter + _date.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 
 				_sql = _sql.Replace("\t", " ");
 

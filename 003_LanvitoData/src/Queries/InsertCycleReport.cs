@@ -1,6 +1,7 @@
 #region using directives
 
 using System;
+using System.Globalization;
 using Lanvito.Common;
 using Lanvito.BusinessObjects;
 
@@ -52,8 +53,8 @@ namespace Lanvito.Data.Queries
                 string Values = QuoteText(_report.Key) + ", " +
                                 _report.MachineID.ToString() + ", " +
                                 QuoteText(_report.Station) + ", " +
-                                Constants.DateDelimiter + _report.StartTimestamp.ToString() + Constants.DateDelimiter + ", " +
-                                Constants.DateDelimiter + _report.EndTimestamp.ToString() + Constants.DateDelimiter + ", " +
+                                Constants.DateDelimiter + _report.StartTimestamp.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ", " +
+                                Constants.DateDelimiter + _report.EndTimestamp.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter + ", " +
                                 _report.CycleCount.ToString() + ", " +
                                 _report.DisinfectantCycleCount.ToString() + ", " +
                                 _report.OperatorID.ToString() + ", " +

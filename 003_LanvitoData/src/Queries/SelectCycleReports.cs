@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 
 using Lanvito.BusinessObjects;
@@ -31,8 +32,8 @@ namespace Lanvito.Data.Queries
             // Both bounds are inclusive; a cycle must start and end inside the range to be
             // returned.
             string query = baseSQL +
-                 " where  StartTimestamp >= " + Constants.DateDelimiter + StartDate + Constants.DateDelimiter +
-                 " and    EndTimestamp   <= " + Constants.DateDelimiter + EndDate + Constants.DateDelimiter +
+                 " where  StartTimestamp >= " + Constants.DateDelimiter + StartDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
+                 " and    EndTimestamp   <= " + Constants.DateDelimiter + EndDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
                          joinSQL;
 
             base.Select(query, new CycleReportDataMapper());

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 
@@ -18,8 +19,8 @@ namespace Lanvito.Data.Queries
 			
 			_sql = " select CR.*, LR.*" +
 				   " from   CycleReports CR, CycleReportLogRecords CRLR, LogRecords LR" +
-				   " where  StartTimestamp >= " + Constants.DateDelimiter + _Day.ToString() + Constants.DateDelimiter +
-				   " and    EndTimestamp   <  " + Constants.DateDelimiter + _Day.AddDays(1).ToString() + Constants.DateDelimiter +
+				   " where  StartTimestamp >= " + Constants.DateDelimiter + _Day.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
+				   " and    EndTimestamp   <  " + Constants.DateDelimiter + _Day.AddDays(1).ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
 				   " and    CR.[Key] = CRLR.CycleReportKey" +
 				   " and    CRLR.LogRecordKey = LR.[Key]" +
 				   " order by LR.LogNumber";

@@ -110,9 +110,9 @@ namespace Lanvito.Data.Queries
                 }
             }
             catch (Exception ex)
-            { ErrorHandler.GetInstance().LogException("SelectLogRecordsByFilterList", ex); }
+            { ErrorHandler.GetInstance().LogException("SelectLogRecordsByFilterList", ex); throw; }
 
-            whereCriteria = baseSQL + " where " + whereCriteria + joinSQL;
+            whereCriteria = baseSQL + " where " + (whereCriteria.Length > 0 ? whereCriteria : "1=1") + joinSQL;
             base.Select(whereCriteria, new CycleReportDataMapper());
 
         }

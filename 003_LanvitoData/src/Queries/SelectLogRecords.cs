@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Lanvito.BusinessObjects;
 using Lanvito.Common;
 using System.Data;
@@ -12,16 +13,16 @@ namespace Lanvito.Data.Queries
 								 " from LogRecords LR";
 
  		/// <summary>
- 		/// Both ends are inclusive; the dates are written in the current culture's default format
- 		/// between delimiters.
+ 		/// Both ends are inclusive; the dates are written month first (the invariant
+ 		/// culture's format) between delimiters.
  		/// </summary>
  		public void SelectByDates(DateTime StartDate, DateTime EndDate)
 		{
 			string _sql;
 			
 			_sql = baseSQL +
-				   " where  Timestamp >= " + Constants.DateDelimiter + StartDate + Constants.DateDelimiter +
-				   " and    Timestamp <= " + Constants.DateDelimiter + EndDate   + Constants.DateDelimiter;
+				   " where  Timestamp >= " + Constants.DateDelimiter + StartDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
+				   " and    Timestamp <= " + Constants.DateDelimiter + EndDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter;
 
 			base.Select(_sql, new LogRecordDataMapper());
 		}
@@ -75,8 +76,8 @@ namespace Lanvito.Data.Queries
 			string _sql;
 			
 			_sql = baseSQL +
-				   " where  Timestamp >= " + Constants.DateDelimiter + StartDate + Constants.DateDelimiter +
-				   " and    Timestamp <= " + Constants.DateDelimiter + EndDate   + Constants.DateDelimiter +
+				   " where  Timestamp >= " + Constants.DateDelimiter + StartDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
+				   " and    Timestamp <= " + Constants.DateDelimiter + EndDate.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter +
 				   " and	  LogNumber >= " + StartLogNumber.ToString() +
 				   " and	  LogNumber <= " + EndLogNumber.ToString();
 

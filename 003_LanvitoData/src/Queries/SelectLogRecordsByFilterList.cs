@@ -71,9 +71,9 @@ namespace Lanvito.Data.Queries
                 }
             }
             catch (Exception ex)
-            { ErrorHandler.GetInstance().LogException("SelectLogRecordsByFilterList", ex); }
+            { ErrorHandler.GetInstance().LogException("SelectLogRecordsByFilterList", ex); throw; }
 
-            whereCriteria = baseSQL + " where " + whereCriteria + joinSQL;
+            whereCriteria = baseSQL + (whereCriteria.Length > 0 ? " where " + whereCriteria : string.Empty) + joinSQL;
             base.Select(whereCriteria, new LogRecordDataMapper());
 
         }

@@ -154,7 +154,7 @@ namespace Lanvito.Data.Queries
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = (string)SQL;
 
-                    return Command.ExecuteNonQuery();
+                    lock (Connection.GetInstance()) return Command.ExecuteNonQuery();
                 }
             }
             catch
@@ -175,6 +175,7 @@ namespace Lanvito.Data.Queries
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = SQL;
 
+                    lock (Connection.GetInstance())
                     using (DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
                     {
                         // The Reader setter must consume every row it needs during this
@@ -210,6 +211,7 @@ namespace Lanvito.Data.Queries
                     Command.Connection = Connection.GetInstance();
                     Command.CommandText = SQL;
 
+                    lock (Connection.GetInstance())
                     using (DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
                     {
                         Mapper.Reader = Reader;
@@ -244,7 +246,7 @@ namespace Lanvito.Data.Queries
 
                     // ExecuteScalar yields the first column of the first row, or null when the
                     // query returns no rows.
-                    return Command.ExecuteScalar();
+                    lock (Connection.GetInstance()) return Command.ExecuteScalar();
                 }
             }
             catch

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Lanvito.Common;
 using Lanvito.BusinessObjects;
 
@@ -27,8 +28,8 @@ namespace Lanvito.Data.Queries
 				string[]	colData  = new string[] {
 							   _report.MachineID.ToString(),
 							   Constants.DoubleQuote + EscapeQuotes(_report.Station) + Constants.DoubleQuote,
-							   Constants.DateDelimiter + _report.StartTimestamp.ToString() + Constants.DateDelimiter,
-							   Constants.DateDelimiter + _report.EndTimestamp.ToString()   + Constants.DateDelimiter,
+							   Constants.DateDelimiter + _report.StartTimestamp.ToString(CultureInfo.InvariantCulture) + Constants.DateDelimiter,
+							   Constants.DateDelimiter + _report.EndTimestamp.ToString(CultureInfo.InvariantCulture)   + Constants.DateDelimiter,
 							   _report.CycleCount.ToString(),
 							   _report.DisinfectantCycleCount.ToString(),
 							   _report.OperatorID.ToString(),
@@ -48,8 +49,8 @@ namespace Lanvito.Data.Queries
 				}
 
 				// Key is matched, never set. The statement reads, e.g., update CycleReports set
-				// MachineID=3, Station="A", ... where Key="k1".
-				update = "update CycleReports set " + update + " where Key=" + Constants.DoubleQuote + EscapeQuotes(_report.Key) + Constants.DoubleQuote;
+				// MachineID=3, Station="A", ... where [Key]="k1".
+				update = "update CycleReports set " + update + " where [Key]=" + Constants.DoubleQuote + EscapeQuotes(_report.Key) + Constants.DoubleQuote;
 
 				base.Update(update);
 			}
