@@ -354,15 +354,15 @@ namespace Lanvito.Parser
                 
             //////////////////////////////////////////////   SELECT-INSERT-UPDATE
             List<ICacheItem> committedItems = CommittedLogRecordCache.GetInstance().GetUnverifiedItems(_commitGranularity);
-            // A select is issued only when at least CommitGranularity unverified records are
-            // available. Fewer than that wait for a later tick.
-            if (committedItems != null && committedItems.Count >= _commitGranularity)
+            // A select is issued for up to CommitGranularity unverified records, so the few that
+            // the two-minute flush moves are stored too.
+            if (committedItems != null && committedItems.Count > 0)
             {
                 SelectLogRecords selectQuery = new SelectLogRecords();
                 WireQueryEvents(selectQuery);
                 // The query is registered before it runs, so the completion handlers can find it
                 // by operation ID and dispose of it.
-                _queries.Add(selectQuery.DataOperationID, selectQuery);
+                lock (_queries) _queries.Add(selectQuery.DataOperationID, selectQuery);
 
                 string[] keys = new string[committedItems.Count];
                 int i = 0;
@@ -387,7 +387,7 @@ namespace Lanvito.Parser
             {
                 SelectCycleReports selectReports = new SelectCycleReports();
                 WireQueryEvents(selectReports);
-                _queries.Add(selectReports.DataOperationID, selectReports);
+                lock (_queries) _queries.Add(selectReports.DataOperationID, selectReports);
                 CommittedCycleReportCache.GetInstance()[committedItems[0].Key].PendingOperationID = selectReports.DataOperationID;
                 selectReports.SelectByKey(committedItems[0].Key);
             }
@@ -520,7 +520,7 @@ namespace Lanvito.Parser
             }
 
             WireQueryEvents((AsynchronousExecute)query);
-            _queries.Add(query.DataOperationID, query);
+            lock (_queries) _queries.Add(query.DataOperationID, query);
             return query;
         }
 
@@ -544,7 +544,7 @@ namespace Lanvito.Parser
             }
 
             WireQueryEvents((AsynchronousExecute)query);
-            _queries.Add(query.DataOperationID, query);
+            lock (_queries) _queries.Add(query.DataOperationID, query);
             return query;
         }
 
