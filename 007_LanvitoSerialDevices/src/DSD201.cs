@@ -139,7 +139,8 @@ namespace Lanvito.SerialDevices
                             {
                                 _log.WriteLog(LogEntryType.Information, "DSD201 record identified and received event raised. Record:" + _buffer);
                                 // identified new record, notify subscribers and remove from buffer
-                                RecordReceived(this, new RecordReceivedEventArgs(Utilities.StringToByteArray(record)));
+                                if (RecordReceived != null)
+                                    RecordReceived(this, new RecordReceivedEventArgs(Utilities.StringToByteArray(record)));
                                 // Cuts the delivered record off the front. Any bytes after it are
                                 // scanned on the next pass.
                                 _buffer = _buffer.Substring(record.Length);

@@ -60,6 +60,9 @@ namespace Lanvito.SerialDevices
             if (_dlg != null)
                 _dlg.Dispose();
 
+            if (_file != null)
+                _file.Close();
+
             base.Dispose();
         }
 
@@ -82,8 +85,8 @@ namespace Lanvito.SerialDevices
 
         private void DSD201Simulation_RecordReceived(object sender, RecordReceivedEventArgs e)
         {
-            // Throws if nobody has subscribed to this class's RecordReceived event.
-            RecordReceived(this, e);
+            if (RecordReceived != null)
+                RecordReceived(this, e);
         }
 
         #endregion
@@ -173,8 +176,8 @@ namespace Lanvito.SerialDevices
         /// </summary>
         public void StopTimer()
         {
-            // Throws if StartTimer was never called, because the timer is only created there.
-            _timer.Enabled = false;
+            if (_timer != null)
+                _timer.Enabled = false;
         }
 
         internal void Timer_Elapsed(object sender, ElapsedEventArgs e)

@@ -18,6 +18,7 @@ namespace Lanvito.SerialDevices
         /// One queue per process, created on first GetInstance.
         /// </summary>
         private static TxQueue _instance = null;
+        private static readonly object _instanceLock = new object();
         #endregion
 
         #region private object _lock = new object()
@@ -47,8 +48,9 @@ namespace Lanvito.SerialDevices
         #region public static TxQueue GetInstance()
         public static TxQueue GetInstance()
         {
-            if (_instance == null)
-                _instance = new TxQueue();
+            lock (_instanceLock)
+                if (_instance == null)
+                    _instance = new TxQueue();
 
             return _instance;
         }

@@ -93,6 +93,9 @@ namespace Lanvito.Tests
                 device.CommPort.CloseCommPort();
                 Assert.False(device.CommPort.IsOpen);
             }
+
+            // The simulation stopped before it was ever started stays stopped.
+            using (DSD201Simulation simulation = new DSD201Simulation()) simulation.StopTimer();
         }
     }
 }
