@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Lanvito.Common;
 using Lanvito.Common.Enums;
@@ -69,7 +70,7 @@ namespace Lanvito.BusinessObjects
             {
                 return string.Format("{0}{1}{2}{3}{4}",
                     Date.Day.ToString("00"),
-                    Date.ToString("MMM"),
+                    Date.ToString("MMM", CultureInfo.InvariantCulture).ToUpper(),
                     Date.Hour.ToString("00"),
                     Date.Minute.ToString("00"),
                     (Date.Year % 100).ToString("00"));
