@@ -65,7 +65,7 @@ namespace Lanvito.Data.Queries
                         case "DATE":
                             dateTimeDate = Convert.ToDateTime(criterion.Value).Date;
                             whereCriteria = AndAdder(whereCriteria, "CR.StartTimeStamp >= " + Constants.DateDelimiter + dateTimeDate.ToString("MM-dd-yyyy HH:mm:ss") + Constants.DateDelimiter);
-                            whereCriteria = AndAdder(whereCriteria, "CR.StartTimeStamp <= " + Constants.DateDelimiter + dateTimeDate.AddDays(1).ToString("MM-dd-yyyy HH:mm:ss") + Constants.DateDelimiter);
+                            whereCriteria = AndAdder(whereCriteria, "CR.StartTimeStamp < " + Constants.DateDelimiter + dateTimeDate.AddDays(1).ToString("MM-dd-yyyy HH:mm:ss") + Constants.DateDelimiter);
                             break;
                         //Get both machine id and station
                         case "MACHINESTATION":

@@ -33,7 +33,7 @@ namespace Lanvito.Data.Queries
                         case "DATE":
                             dateTimeDate = Convert.ToDateTime(criterion.Value).Date;
                             whereCriteria = AndAdder(whereCriteria, "TimeStamp >= " + Constants.DateDelimiter + dateTimeDate.ToString("MM-dd-yyyy HH:mm:ss") + Constants.DateDelimiter);
-                            whereCriteria = AndAdder(whereCriteria, "TimeStamp <= " + Constants.DateDelimiter + dateTimeDate.AddDays(1).ToString("MM-dd-yyyy HH:mm:ss") + Constants.DateDelimiter);
+                            whereCriteria = AndAdder(whereCriteria, "TimeStamp < " + Constants.DateDelimiter + dateTimeDate.AddDays(1).ToString("MM-dd-yyyy HH:mm:ss") + Constants.DateDelimiter);
                             break;
                         //Get both machine id and station
                         case "MACHINESTATION":
