@@ -269,11 +269,12 @@ namespace Lanvito.SerialDevices
 
 		#region private void device_RecordReceived(object sender, RecordReceivedEventArgs e)
 		/// <summary>
-		/// Updates the label through Invoke, so it works whatever thread raises the event.
+		/// Updates the label through the dialog's Invoke, so it works whatever thread raises the
+		/// event: the hidden label has no window yet, and Mono would create it on the calling thread.
 		/// </summary>
 		private void device_RecordReceived(object sender, RecordReceivedEventArgs e)
 		{
-			lblReading.Invoke(new ReadingLightDelegate(ReadingDisplay),
+			this.Invoke(new ReadingLightDelegate(ReadingDisplay),
 				new object[] {true});
 			this._lastRead = DateTime.Now;
 		}
