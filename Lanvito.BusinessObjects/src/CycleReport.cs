@@ -260,14 +260,11 @@ namespace Lanvito.BusinessObjects
             {
                 foreach (IDeviceRecord logOne in this._records)
                 {
-                    IDeviceRecord obj1 = logOne;
                     bool found = false;
 
                     foreach (IDeviceRecord rec in Report.LogRecords)
                     {
-                        IDeviceRecord obj2 = rec;
-
-                        if (obj1.Equals(obj2))
+                        if (logOne.Equals(rec))
                         {
                             found = true;
                             break;
@@ -287,14 +284,11 @@ namespace Lanvito.BusinessObjects
             {
                 foreach (IDeviceRecord recOne in Report.LogRecords)
                 {
-                    IDeviceRecord obj1 = recOne;
                     bool found = false;
 
                     foreach (IDeviceRecord rec in this._records)
                     {
-                        IDeviceRecord obj2 = rec;
-
-                        if (obj1.Equals(obj2))
+                        if (recOne.Equals(rec))
                         {
                             found = true;
                             break;

@@ -48,12 +48,12 @@ namespace Lanvito.BusinessObjects
             base.FromByteArray(Data);
 
             // Get the program
-            this.Program = Data[26] - 48;
+            this.Program = Data[DSD201Constants.ProgramPos] - 48;
 
             string timestamp = string.Empty;
             // Bytes 27 to 37 hold the eleven-character date text in the ddMMMhhmmyy layout that
             // DSD201DateConverter parses.
-            for (int i = 27; i < 38; i++)
+            for (int i = DSD201Constants.DayPos; i < DSD201Constants.YearPos + DSD201Constants.YearLen; i++)
                 timestamp = timestamp + (char)Data[i];
 
             // An unparseable date is logged and becomes DateTime.MinValue rather than throwing.

@@ -57,7 +57,7 @@ namespace Lanvito.BusinessObjects
             this._data = string.Empty;
             // Bytes 26 to 35 hold the ten-character data field, with nulls turned into spaces and
             // trimmed off.
-            for (int i = 26; i < 36; i++)
+            for (int i = DSD201Constants.DataPos; i < DSD201Constants.DataPos + DSD201Constants.DataLen; i++)
                 this._data = this._data + (char)Data[i];
 
             this._data = this._data.Replace('\0', ' ').Trim();

@@ -23,36 +23,36 @@ namespace Lanvito.BusinessObjects
             this.IsAlarm = false;
 
             // Store the record type
-            switch (Data[2])
+            switch (Data[DSD201Constants.RecordTypePos])
             {
-                case 0x30:
-                case 0x31:
+                case DSD201Constants.RawRecordTypeCycleEnd_a:
+                case DSD201Constants.RawRecordTypeCycleEnd_b:
                     this.RecordType = DeviceRecordTypes.CycleEnd;
                     break;
 
-                case 0x56:
+                case DSD201Constants.RawRecordTypeCycleStart:
                     this.RecordType = DeviceRecordTypes.CycleStart;
                     break;
 
-                case 0xA2: this.RecordType = DeviceRecordTypes.CycleCount;
+                case DSD201Constants.RawRecordTypeCycleCount: this.RecordType = DeviceRecordTypes.CycleCount;
                     break;
 
-                case 0x5D: this.RecordType = DeviceRecordTypes.DisinfectantCycleCount;
+                case DSD201Constants.RawRecordTypeDisinfectantCycleCount: this.RecordType = DeviceRecordTypes.DisinfectantCycleCount;
                     break; 
 
-                case 0xE8: this.RecordType = DeviceRecordTypes.OperatorID;
+                case DSD201Constants.RawRecordTypeOperatorID: this.RecordType = DeviceRecordTypes.OperatorID;
                     break;
 
-                case 0xE9: this.RecordType = DeviceRecordTypes.PatientID;
+                case DSD201Constants.RawRecordTypePatientID: this.RecordType = DeviceRecordTypes.PatientID;
                     break;
 
-                case 0xEA: this.RecordType = DeviceRecordTypes.PhysicianID;
+                case DSD201Constants.RawRecordTypePhysicianID: this.RecordType = DeviceRecordTypes.PhysicianID;
                     break;
 
-                case 0xE7: this.RecordType = DeviceRecordTypes.ScopeID;
+                case DSD201Constants.RawRecordTypeScopeID: this.RecordType = DeviceRecordTypes.ScopeID;
                     break;
 
-                case 0xEB: this.RecordType = DeviceRecordTypes.SSGRatio;
+                case DSD201Constants.RawRecordTypeSSGRatio: this.RecordType = DeviceRecordTypes.SSGRatio;
                     break;
 
                 // Any unknown type code becomes a plain log record, and codes up to 0x2F are also
@@ -60,31 +60,29 @@ namespace Lanvito.BusinessObjects
                 default:
                     this.RecordType = DeviceRecordTypes.LogRecord;
 
-                    if (Data[2] <= 0x2F) this.IsAlarm = true;
+                    if (Data[DSD201Constants.RecordTypePos] <= DSD201Constants.RawRecordAlarmIndicator) this.IsAlarm = true;
 
                     break;
             }
 
             // Store the log number
-            this.LogNumber = Data[5] << 8;
-            this.LogNumber += Data[6];
+            this.LogNumber = Data[DSD201Constants.LogNumberPos] << 8;
+            this.LogNumber += Data[DSD201Constants.LogNumberPos + 1];
 
             // Store the machine id
-            Int16 temp = Convert.ToInt16(Data[3]);
             // Machine id bytes are two decimal digit pairs, not a 16-bit value; for example 12 and
             // 34 give 1234.
-            this.MachineID = temp * 100;
-            temp = Convert.ToInt16(Data[4]);
-            this.MachineID += temp;
+            this.MachineID = Data[DSD201Constants.MachineIDPos] * 100;
+            this.MachineID += Data[DSD201Constants.MachineIDPos + 1];
 
             // Store the station
-            this.Station = ((char)Data[7]).ToString();
+            this.Station = ((char)Data[DSD201Constants.StationPos]).ToString();
             
             // Store the text
             this.Text = string.Empty;
             // Bytes 8 to 25 hold the eighteen-character text; each byte is taken as one char with
             // no encoding step.
-            for (int i = 8; i < 26; i++)
+            for (int i = DSD201Constants.TextPos; i < DSD201Constants.TextPos + DSD201Constants.TextLen; i++)
             {
                 this.Text = this.Text + (char)Data[i];
             }

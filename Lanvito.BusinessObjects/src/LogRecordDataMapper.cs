@@ -92,7 +92,7 @@ namespace Lanvito.BusinessObjects
                                         break;
 
                                     case "text":
-                                        ((DeviceRecord)rec).Text = (string)value.GetString(i);
+                                        ((DeviceRecord)rec).Text = value.GetString(i);
                                         break;
 
                                     // A program column on a header row, or data on an event row,
@@ -102,7 +102,7 @@ namespace Lanvito.BusinessObjects
                                         break;
 
                                     case "data":
-                                        ((TimestampedHeaderRecord)rec).Data = (string)value.GetString(i);     
+                                        ((TimestampedHeaderRecord)rec).Data = value.GetString(i);     
                                         break;
 
                                     case "timestamp":
