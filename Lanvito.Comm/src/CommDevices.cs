@@ -35,17 +35,17 @@ namespace Lanvito.Comm {
 		public static ICommDevice CommDevice(SupportedCommDevices Device){
 			// Stays null when Device matches neither case, so any other enum value returns null
 			// rather than throwing.
-			ICommDevice id=null;
+			ICommDevice device=null;
 			try{
 				switch(Device){
 					case SupportedCommDevices.CommPort  :
-						id  =  new CommPort();
+						device  =  new CommPort();
 						break;
                     case SupportedCommDevices.CommPortSoftwareSimulation:
-						id=new CommPortSimulation();
+						device=new CommPortSimulation();
 						break;
 				}
-				return id;
+				return device;
 			}
 			catch(Exception exp){
 				// Logged here before rethrowing, so a constructor failure is recorded even if the
