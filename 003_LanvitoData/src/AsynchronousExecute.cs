@@ -170,7 +170,7 @@ namespace Lanvito.Data
                     // Raised inside the try, so an exception thrown by an InsertComplete handler
                     // is also logged and reported through DataException.
                     if (InsertComplete != null)
-                        InsertComplete((object)this, new InsertCompleteEventArgs((string)SQL, RowsAffected, DataOperationID));
+                        InsertComplete(this, new InsertCompleteEventArgs((string)SQL, RowsAffected, DataOperationID));
                 }
             }
             catch (Exception Ex)
@@ -180,7 +180,7 @@ namespace Lanvito.Data
                 // Errors never reach the caller of Insert or Update. They are logged and then
                 // handed to DataException subscribers.
                 if (DataException != null)
-                    DataException((object)this, new DataExceptionEventArgs((string)SQL, Ex, DataOperationID));
+                    DataException(this, new DataExceptionEventArgs((string)SQL, Ex, DataOperationID));
             }
         }
 
@@ -204,7 +204,7 @@ namespace Lanvito.Data
                     Command.CommandText = SQL;
 
                     lock (Connection.GetInstance())
-                    using(DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
+                    using(DbDataReader Reader = Command.ExecuteReader())
                     {
                         // The mapper must finish reading during this assignment because the reader
                         // is closed right after.
@@ -215,7 +215,7 @@ namespace Lanvito.Data
                     // Subscribers receive the mapper itself, which by now holds the mapped
                     // results.
                     if (SelectComplete != null)
-                        SelectComplete((object)this, new SelectCompleteEventArgs(SQL, Mapper, DataOperationID));
+                        SelectComplete(this, new SelectCompleteEventArgs(SQL, Mapper, DataOperationID));
                 }
             }
             catch (Exception Ex)
@@ -223,7 +223,7 @@ namespace Lanvito.Data
                 ErrorHandler.GetInstance().LogException("AsynchronousExecute.ExecuteReader: ", Ex);
 
                 if (DataException != null)
-                    DataException((object)this, new DataExceptionEventArgs(SQL, Ex, DataOperationID));
+                    DataException(this, new DataExceptionEventArgs(SQL, Ex, DataOperationID));
             }
         }
 

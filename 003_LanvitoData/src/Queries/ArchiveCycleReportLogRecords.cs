@@ -46,7 +46,7 @@ namespace Lanvito.Data.Queries
 			try
 			{
 				connection.Open();
-				transaction = (DbTransaction) connection.BeginTransaction();
+				transaction = connection.BeginTransaction();
 				
 				using(AccessCommand command = new AccessCommand())
 				{

@@ -42,9 +42,7 @@ namespace Lanvito.Data.Queries
 			try
 			{
 				connection.Open();
-				// The cast needs a DbTransaction; any other type throws here, and the catch
-				// then finds a null transaction, so it only logs and rethrows.
-				transaction = (DbTransaction) connection.BeginTransaction();
+				transaction = connection.BeginTransaction();
 				
 				using(AccessCommand command = new AccessCommand())
 				{

@@ -41,7 +41,7 @@ namespace Lanvito.Data.Queries
 			try
 			{
 				connection.Open();
-				transaction = (DbTransaction) connection.BeginTransaction();
+				transaction = connection.BeginTransaction();
 				
 				using(AccessCommand command = new AccessCommand())
 				{

@@ -176,7 +176,7 @@ namespace Lanvito.Data.Queries
                     Command.CommandText = SQL;
 
                     lock (Connection.GetInstance())
-                    using (DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
+                    using (DbDataReader Reader = Command.ExecuteReader())
                     {
                         // The Reader setter must consume every row it needs during this
                         // assignment, because the reader is closed on the next line and the
@@ -212,7 +212,7 @@ namespace Lanvito.Data.Queries
                     Command.CommandText = SQL;
 
                     lock (Connection.GetInstance())
-                    using (DbDataReader Reader = (DbDataReader)Command.ExecuteReader())
+                    using (DbDataReader Reader = Command.ExecuteReader())
                     {
                         Mapper.Reader = Reader;
                         Reader.Close();
