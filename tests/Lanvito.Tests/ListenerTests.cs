@@ -65,7 +65,7 @@ namespace Lanvito.Tests
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
             {
                 connection.Open();
-                using (SqliteCommand command = new SqliteCommand(File.ReadAllText(Path.Combine(Work.Repo, "003_LanvitoData/Lanvito.sql")), connection)) command.ExecuteNonQuery();
+                using (SqliteCommand command = new SqliteCommand(File.ReadAllText(Path.Combine(Work.Repo, "Lanvito.Data/Lanvito.sql")), connection)) command.ExecuteNonQuery();
             }
 
             Process socat = Work.Socat(folder);
