@@ -16,8 +16,8 @@ namespace Lanvito.Listener
 	public class ListenerService : ServiceBase
 	{
 		private IContainer components = null;
-		private ILogProvider _pLog = null;
-        private ILogProvider _sLog = null;
+		private ILogProvider _primaryLog = null;
+        private ILogProvider _secondaryLog = null;
 		private SerialDeviceCollection _devices = null;
 		private ListenerServiceHelper _helper = new ListenerServiceHelper();
 		
@@ -58,7 +58,7 @@ namespace Lanvito.Listener
 		protected override void OnStart(string[] args)
 		{
 		    // Logs are created only while these fields are null. Devices is always replaced.
-		    _helper.Start(ref _pLog, ref _sLog, ref _devices);
+		    _helper.Start(ref _primaryLog, ref _secondaryLog, ref _devices);
 		}
 		protected override void OnPause()
 		{
