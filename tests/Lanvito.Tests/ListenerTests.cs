@@ -61,7 +61,7 @@ namespace Lanvito.Tests
             string appFolder = Path.Combine(folder, "C:/Program Files/Lanvito");
             string database = Path.Combine(appFolder, "Lanvito.db");
             Directory.CreateDirectory(appFolder);
-            File.Copy(Path.Combine(Work.Repo, "004_LanvitoListener/Lanvito.ini"), Path.Combine(appFolder, "Lanvito.ini"));
+            File.Copy(Path.Combine(Work.Repo, "Lanvito.Listener/Lanvito.ini"), Path.Combine(appFolder, "Lanvito.ini"));
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
             {
                 connection.Open();
@@ -71,7 +71,7 @@ namespace Lanvito.Tests
             Process socat = Work.Socat(folder);
             string lockFile = Path.Combine(folder, "listener.lock");
             ProcessStartInfo info = new ProcessStartInfo("mono-service", "-l:" + lockFile + " -d:" + folder + " " +
-                Path.Combine(Work.Repo, "004_LanvitoListener/bin/Debug/net48/Lanvito.Listener.exe"));
+                Path.Combine(Work.Repo, "Lanvito.Listener/bin/Debug/net48/Lanvito.Listener.exe"));
             info.UseShellExecute = false;
             Process.Start(info).WaitForExit();
             Assert.True(WaitFor(() => File.Exists(lockFile) && new FileInfo(lockFile).Length > 0), "the service did not start");
