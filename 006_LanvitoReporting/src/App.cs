@@ -11,8 +11,8 @@ namespace Lanvito.Reporting
 {
     public class App
     {
-        private static ILogProvider _pLog = null;
-        private static ILogProvider _sLog = null;
+        private static ILogProvider _privateLog = null;
+        private static ILogProvider _sharedLog = null;
         private static App _instance = null;
 
         /// <summary>
@@ -42,8 +42,8 @@ namespace Lanvito.Reporting
 
                 // Text-file logging becomes the default log, while ErrorHandler also gets the
                 // Event Viewer log.
-                Log.GetInstance().Provider = _pLog;
-                ErrorHandler.GetInstance().Initialize(_pLog, _sLog);
+                Log.GetInstance().Provider = _privateLog;
+                ErrorHandler.GetInstance().Initialize(_privateLog, _sharedLog);
                 Log.GetInstance().WriteLog("Lanvito Reporting reports Logs and ErrorHandler initialized");
 
                 // load text settings if available
@@ -161,17 +161,17 @@ namespace Lanvito.Reporting
         private static void InitLogProviders()
         {
             // shared log (Windows Event Viewer)
-            if (_sLog == null)
+            if (_sharedLog == null)
             {
-                _sLog = new ApplicationLog();
-                _sLog.Initialize();
+                _sharedLog = new ApplicationLog();
+                _sharedLog.Initialize();
             }
 
             // private log (Text File)
-            if (_pLog == null)
+            if (_privateLog == null)
             {
-                _pLog = new TextLog(Utilities.PathSlash("C:\\Program Files\\Lanvito") + Utilities.PathSlash("logs") + Utilities.GetAppName() + ".log");
-                _pLog.Initialize();
+                _privateLog = new TextLog(Utilities.PathSlash("C:\\Program Files\\Lanvito") + Utilities.PathSlash("logs") + Utilities.GetAppName() + ".log");
+                _privateLog.Initialize();
             }
         }
         private static bool CheckAdminPassword()

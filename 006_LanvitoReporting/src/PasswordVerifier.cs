@@ -41,7 +41,7 @@ namespace Lanvito.Reporting
                     result = VerifyResult.Malformed;
                 else if (Pwd.Equals(PasswordVerifier._pwd))
                     result = VerifyResult.Valid;
-                else if (_pwd == null && Common.Utilities.ByteArrayToString(_bd).Equals(Pwd))
+                else if (_pwd == null && Common.Utilities.ByteArrayToString(_defaultPwd).Equals(Pwd))
                     result = VerifyResult.Valid;
             }
             catch (Malformed) { result = VerifyResult.Malformed; }
@@ -82,8 +82,8 @@ namespace Lanvito.Reporting
                 if (encodedPwd != null && encodedPwd.Length > 0)
                     _pwd = Dehash(encodedPwd);
             }
-            if (_bd == null)
-                _bd = Common.Utilities.StringToByteArray("CHANGEME");
+            if (_defaultPwd == null)
+                _defaultPwd = Common.Utilities.StringToByteArray("CHANGEME");
 
             _init = true;
         }
@@ -148,7 +148,7 @@ namespace Lanvito.Reporting
         #region Fields
         static bool _init = false;
         static string _pwd;
-        static byte[] _bd = null;
+        static byte[] _defaultPwd = null;
         #endregion
     }
 }
