@@ -203,7 +203,7 @@ namespace Lanvito.Tests
 
         private static Process StartApp(string Home)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(Work.Repo, "006_LanvitoReporting/bin/Debug/net48/Lanvito.Reporting.exe"));
+            ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(Work.Repo, "Lanvito.Reporting/bin/Debug/net48/Lanvito.Reporting.exe"));
             info.WorkingDirectory = Work.Folder;
             info.UseShellExecute = false;
             info.EnvironmentVariables["HOME"] = Home;
