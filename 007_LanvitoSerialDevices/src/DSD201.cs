@@ -50,7 +50,7 @@ namespace Lanvito.SerialDevices
         {
             // Releases the port only if one was ever assigned.
             if (_port != null)
-                ((IDisposable)_port).Dispose();
+                _port.Dispose();
         }
         #endregion
 
@@ -66,7 +66,7 @@ namespace Lanvito.SerialDevices
             set
             {
                 if (_port != null)
-                    ((IDisposable)_port).Dispose();
+                    _port.Dispose();
 
                 _port = value;
                 _port.DataArrived += new DataArrivedEventHandler(CommDataArrived);

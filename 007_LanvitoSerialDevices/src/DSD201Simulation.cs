@@ -186,8 +186,7 @@ namespace Lanvito.SerialDevices
             {
                 // At the end of the file nothing is sent; with rolling enabled the next tick
                 // starts again from the first record.
-                int fsize = (int)_file.BaseStream.Length;
-                if (_file.BaseStream.Position < fsize)
+                if (_file.BaseStream.Position < _file.BaseStream.Length)
                     OnDataReceived(_file.ReadBytes(DSD201RecordLength));
                 else
                 {

@@ -213,7 +213,7 @@ namespace Lanvito.SerialDevices
         /// </summary>
         void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            bool _hasError = false;
+            bool hasError = false;
 
             foreach(ISerialDevice device in this)
             {
@@ -230,14 +230,14 @@ namespace Lanvito.SerialDevices
                                 String.Format("CommPort {0} opened.", device.CommPort.Port.ToString()));
                         else
                         {
-                            _hasError = true;
+                            hasError = true;
                             Log.GetInstance().WriteLog(LogEntryType.Information,
                                 String.Format("CommPort {0} failed to open!", device.CommPort.Port.ToString()));
                         }
                     }
                     catch (Exception ex)
                     {
-                        _hasError = true;
+                        hasError = true;
                         ErrorHandler.GetInstance().LogException(_showExceptions,
                                 "SerialDeviceCollection Reopen Port reports error", ex);
                     }
@@ -246,7 +246,7 @@ namespace Lanvito.SerialDevices
 
             // The timer stops only when every closed port reopened in this pass; any failure keeps
             // it running for another 30 seconds.
-            if(!_hasError)
+            if(!hasError)
             {
                 _retryTimer.Stop();
                 _retryTimer.Dispose();
